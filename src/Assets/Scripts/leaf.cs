@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class leaf : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

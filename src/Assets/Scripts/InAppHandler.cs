@@ -46,7 +46,7 @@ public class InAppHandler : MonoBehaviour
 
             if (currentSelectionObjectScript.lockStatus == 0)
             {
-                if (currentSelectionObjectScript.selectionType == SelectionObjectScript.SelectionType.price)
+                if (currentSelectionObjectScript.selectionType == SelectionObjectScript.SelectionType.gems)
                 {
                     SetLockedStates_Gems();
                     unlockDialogue.SetActive(true);

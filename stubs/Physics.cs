@@ -133,19 +133,20 @@ namespace UnityEngine
         static void Move(Rigidbody body, List<Collider> colliders, List<Rigidbody> owners, float dt)
         {
             RigidbodyConstraints c = body.constraints;
-            Vector3 move = Vector3.zero;
-            if ((c & RigidbodyConstraints.FreezeAll) != RigidbodyConstraints.FreezeAll)
-            {
-                if (body.useGravity)
-                    body.velocity += gravity * dt;
-                move = body.velocity * dt;
-                if ((c & RigidbodyConstraints.FreezePositionX) != 0) move.x = 0;
-                if ((c & RigidbodyConstraints.FreezePositionY) != 0) move.y = 0;
-                if ((c & RigidbodyConstraints.FreezePositionZ) != 0) move.z = 0;
-            }
+            if (body.useGravity && (c & RigidbodyConstraints.FreezeAll) != RigidbodyConstraints.FreezeAll)
+                body.velocity += gravity * dt;
+            Vector3 v = body.velocity;
+            if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+            if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+            if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+            body.velocity = v;
+            Vector3 move = v * dt;
             HashSet<Collider> contacts = Overlaps(body, colliders, owners, move, true);
             if (contacts.Count > 0 && body.velocity.y < 0)
+            {
                 body.velocity = Vector3.zero;
+                body.transform.position += Vector3.up * (Top(contacts) - Bottom(body, colliders, owners));
+            }
             else
                 body.transform.position += move;
             HashSet<Collider> overlaps = Overlaps(body, colliders, owners, Vector3.zero, false);
@@ -171,6 +172,30 @@ namespace UnityEngine
                     Engine.SendToObject(other.gameObject, "OnTriggerEnter", body.GetComponent<Collider>());
                 }
             }
+        }
+
+        // It comes to rest on the highest of what it lands on.
+        static float Top(HashSet<Collider> contacts)
+        {
+            float top = float.MinValue;
+            foreach (Collider other in contacts)
+            {
+                other.Bounds(Vector3.zero, out Vector3 min, out Vector3 max);
+                top = System.Math.Max(top, max.y);
+            }
+            return top;
+        }
+
+        static float Bottom(Rigidbody body, List<Collider> colliders, List<Rigidbody> owners)
+        {
+            float bottom = float.MaxValue;
+            for (int i = 0; i < colliders.Count; i++)
+                if (owners[i] == body && !colliders[i].isTrigger)
+                {
+                    colliders[i].Bounds(Vector3.zero, out Vector3 min, out Vector3 max);
+                    bottom = System.Math.Min(bottom, min.y);
+                }
+            return bottom;
         }
 
         // The others' colliders that the body's colliders overlap, moved by offset: solid pairs or pairs with a trigger.

@@ -285,7 +285,6 @@ public class GameTests
                 Assert.True(Play.Leaf(5).Find("realLeaf/ChildParticle").gameObject.activeSelf);
             }
         }
-        Play.Do("wait 2");
 
         Assert.Equal(GameManager.GameStates.LevelComplete, GameManager.instance.gameStates);
         Assert.Equal(GameObject.Find("FinalPoint").transform.Find("realLeaf"), child.parent);

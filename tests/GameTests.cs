@@ -270,6 +270,8 @@ public class GameTests
     public void TheChildIsRescuedAndFollowsTheFrogToTheIsland()
     {
         Play.Start("stageNo=2");
+        // of the leaves' random turns, one that the frog coming from the front leaf of the trio reaches
+        Play.Leaf(5).Find("realLeaf").eulerAngles = new Vector3(0, 45, 0);
         Play.Do("click btn_Play");
         Play.Landed();
         Transform child = Play.Leaf(5).Find("realLeaf/Follower");
@@ -284,6 +286,8 @@ public class GameTests
                 Assert.NotNull(GameObject.Find("closeLand(Clone)"));
                 Assert.True(Play.Leaf(5).Find("realLeaf/ChildParticle").gameObject.activeSelf);
             }
+            if (!Play.Frog.transform.parent.parent.name.Contains("rotator"))
+                Play.Do("wait 1.5");
         }
 
         Assert.Equal(GameManager.GameStates.LevelComplete, GameManager.instance.gameStates);

@@ -61,8 +61,8 @@ public class iTween : MonoBehaviour
             {
                 if (kind == "punch")
                     other.Apply(other.from);
+                other.enabled = false;
                 Destroy(other);
-                other.running = false;
             }
         running = true;
         from = Value();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -64,15 +65,15 @@ public static class Program
         return null;
     }
 
-    static System.Collections.Generic.List<T> FindAll<T>() where T : Component
+    static List<T> FindAll<T>() where T : Component
     {
-        System.Collections.Generic.List<T> list = new System.Collections.Generic.List<T>();
+        List<T> list = new List<T>();
         foreach (string canvas in new string[] { "CanvasOverLayer", "CanvasCamera" })
             Collect(GameObject.Find(canvas), list);
         return list;
     }
 
-    static void Collect<T>(GameObject go, System.Collections.Generic.List<T> list) where T : Component
+    static void Collect<T>(GameObject go, List<T> list) where T : Component
     {
         if (go == null || !go.activeInHierarchy)
             return;

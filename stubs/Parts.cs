@@ -292,7 +292,14 @@ namespace UnityEngine.UI
     public class Image : MonoBehaviour
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        float fill = 1;
+
+        // Kept within 0..1, as the engine does.
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
     }
 
     public class Button : MonoBehaviour

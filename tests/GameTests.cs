@@ -369,6 +369,13 @@ public class GameTests
         string output = Play.Do("click btn_Play", "wait 3", "tap", "wait 3");
         Assert.DoesNotContain("sound:", output);
         Assert.DoesNotContain("haptic:", output);
+
+        Play.Load();
+        Play.Do("click btn_Setting", "click btn_Volume", "click btn_Vibrate");
+        Assert.Equal(0, PlayerPrefs.GetInt("soundeffect"));
+        Assert.Equal(0, PlayerPrefs.GetInt("vibrate"));
+        Assert.Equal("volume_on", Play.Ui("SettingDialogue/btn_Volume").GetComponent<Image>().sprite.name);
+        Assert.Equal("vibrate_on", Play.Ui("SettingDialogue/btn_Vibrate").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

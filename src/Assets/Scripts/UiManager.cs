@@ -101,6 +101,8 @@ public class UiManager : MonoBehaviour
 
         VibrateButton = SettingDialogue.transform.Find("btn_Vibrate").gameObject;
         VolumeButton = SettingDialogue.transform.Find("btn_Volume").gameObject;
+        volumeTemp = PlayerPrefs.GetInt("soundeffect");
+        vibrateTemp = PlayerPrefs.GetInt("vibrate");
         reviveTimerImage = dialogues.transform.Find("Revive/btn_Revive/filler").GetComponent<Image>();
         btn_Select = ui_Selection.transform.Find("btn_Select").gameObject;
 

@@ -181,6 +181,7 @@ namespace UnityEngine
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Clamp01(float f) { return Math.Clamp(f, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }

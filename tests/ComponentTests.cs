@@ -78,16 +78,21 @@ public class ComponentTests
         Time.timeScale = 1;
         GameObject manager = new GameObject("Instantiate Manager");
         new GameObject("first").transform.parent = manager.transform;
-        new GameObject("target").transform.parent = manager.transform;
-        manager.transform.GetChild(1).position = new Vector3(0, 0, 10);
-        GameObject ball = new GameObject("ball");
-        ball.transform.position = new Vector3(0, 5, 0);
-        ball.AddComponent<Rigidbody>();
-        ball.AddComponent<ApplyForce>().force();
-        for (int i = 0; i < 600 && ball.transform.position.y > 0; i++)
-            Engine.RunFrame();
+        foreach (Vector3 point in new Vector3[] { new Vector3(0, 0, 10), new Vector3(-6, 0, 8) })
+        {
+            new GameObject("target").transform.parent = manager.transform;
+            manager.transform.GetChild(1).position = point;
+            GameObject ball = new GameObject("ball");
+            ball.transform.position = new Vector3(0, 5, 0);
+            ball.AddComponent<Rigidbody>();
+            ball.AddComponent<ApplyForce>().force();
+            for (int i = 0; i < 600 && ball.transform.position.y > 0; i++)
+                Engine.RunFrame();
 
-        Assert.Equal(10f, ball.transform.position.z, 0);
+            Assert.Equal(point.z, ball.transform.position.z, 0);
+            // its Update draws x back toward xVelocity, so it lands short of the target, on its side
+            Assert.InRange(ball.transform.position.x, point.x, point.x / 3);
+        }
     }
 
     [Fact]

@@ -24,6 +24,9 @@ public class GameTests
         Assert.Equal(2, GameObject.Find("Population").transform.childCount);
         Assert.Contains("analytics: initialized", output);
         Assert.True(Tapdaq.AdManager.IsRewardedVideoReady("default"));
+
+        Play.Start("Player0=20", "Player1=11");
+        Assert.Equal(30, GameObject.Find("Population").transform.childCount);
     }
 
     [Fact]

@@ -62,6 +62,15 @@ public class RuleTests
         Assert.Equal(22.5f, Play.Leaf(7).position.z);
         Vector3 between = (Play.Leaf(2).position + Play.Leaf(3).position) / 2;
         Assert.True(Vector3.Distance(new Vector3(between.x, 3, between.z), GameObject.Find("gem(Clone)").transform.position) < 0.001f);
+        int otherKinds = 0;
+        for (int layout = 0; layout < 10; layout++)
+        {
+            Play.Start("stageNo=0");
+            for (int i = 4; i < 8; i++)
+                if (Play.Leaf(i).name != "leaf_green(Clone)")
+                    otherKinds++;
+        }
+        Assert.True(otherKinds >= 15);
 
         Play.Start("stageNo=1");
         int moving = 0;

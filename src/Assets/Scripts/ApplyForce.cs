@@ -59,7 +59,7 @@ public class ApplyForce : MonoBehaviour
         Vector3 forward = new Vector3(0, initialVelocity * Mathf.Sin(angle), initialVelocity * Mathf.Cos(angle));
 
         // Rotate our velocity to match the direction between the two objects  
-        float angleBetweenObjects = Vector3.Angle(Vector3.forward, planarTapePoint - planarCrossbowPosition);
+        float angleBetweenObjects = Vector3.Angle(Vector3.forward, planarTapePoint - planarCrossbowPosition) * (endpoint.x > transform.position.x ? 1 : -1);
 
 
         

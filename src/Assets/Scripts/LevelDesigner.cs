@@ -126,7 +126,7 @@ public class LevelDesigner : MonoBehaviour
             X = Random.Range(minX, maxX);
             Z = Random.Range(minZ, maxZ);
             if (levelModes[levelNo].randomleafs)
-                firstItem = Random.Range(0, firstItem + 1);
+                firstItem = Random.Range(0, levelModes[levelNo].noOfLeafs + 1);
 
 
             GameObject go = Instantiate(prefab[firstItem], new Vector3(X, 0, offsetZ), Quaternion.identity, allleafs.transform);
@@ -157,7 +157,7 @@ public class LevelDesigner : MonoBehaviour
             X = Random.Range(minX, maxX);
             Z = Random.Range(minZ, maxZ);
             if (levelModes[levelNo].randomleafs)
-                firstItem = Random.Range(0, firstItem + 1);
+                firstItem = Random.Range(0, levelModes[levelNo].noOfLeafs + 1);
 
 
             GameObject go = Instantiate(prefab[firstItem], new Vector3(X, 0, offsetZ), Quaternion.identity, allleafs.transform);
@@ -192,7 +192,7 @@ public class LevelDesigner : MonoBehaviour
             X = Random.Range(minX, maxX);
             Z = Random.Range(minZ, maxZ);
             if (levelModes[levelNo].randomleafs)
-                firstItem = Random.Range(0, firstItem + 1);
+                firstItem = Random.Range(0, levelModes[levelNo].noOfLeafs + 1);
 
 
             GameObject go = Instantiate(prefab[firstItem], new Vector3(X, 0, offsetZ), Quaternion.identity, allleafs.transform);
@@ -261,7 +261,7 @@ public class LevelDesigner : MonoBehaviour
             X *= -1;
             Z = Random.Range(minZ, maxZ);
             if (levelModes[levelNo].randomleafs)
-                firstItem = Random.Range(0, firstItem + 1);
+                firstItem = Random.Range(0, levelModes[levelNo].noOfLeafs + 1);
 
 
             GameObject go = Instantiate(prefab[firstItem], new Vector3(X, 0, offsetZ), Quaternion.identity, allleafs.transform);
@@ -297,7 +297,7 @@ public class LevelDesigner : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
             if (levelModes[levelNo].randomleafs)
-                firstItem = Random.Range(0, firstItem + 1);
+                firstItem = Random.Range(0, levelModes[levelNo].noOfLeafs + 1);
 
 
             GameObject go = Instantiate(prefab[firstItem], bonusLevelSpawningLocation.GetChild(i).position, Quaternion.identity, allleafs.transform);

@@ -32,12 +32,12 @@ public class PopulationController : MonoBehaviour
             AllPlayerPrefs.Add(PlayerPrefs.GetInt(prefabs[i].name));
             frogCount += PlayerPrefs.GetInt(prefabs[i].name);
         }
-        UniqueNumbers(frogCount);
+        UniqueNumbers(Mathf.Min(frogCount, totalPlaces));
         for (int i = 0; i < AllPlayerPrefs.Count; i++)
         {
             if (AllPlayerPrefs[i] > 0)
             {
-                for (int j = 0; j < AllPlayerPrefs[i]; j++)
+                for (int j = 0; j < AllPlayerPrefs[i] && a < temp.Count; j++)
                 {
                     gb = Instantiate(prefabs[i],spawningPositions.GetChild(temp[a++]).position,Quaternion.Euler(0f,180f,0f),parent.transform);
                     gb.SetActive(true);

@@ -333,7 +333,7 @@ public class LevelDesigner : MonoBehaviour
                 {
                     Vector3 dis = Vector3.Lerp(allleafs.transform.GetChild(i - 1).position, allleafs.transform.GetChild(i).position, 0.5f);
                     dis = new Vector3(dis.x, 3, dis.z);
-                    GameObject gem = Instantiate(gemPrefab, dis, Quaternion.Euler(-90, 0, 0));
+                    Instantiate(gemPrefab, dis, Quaternion.Euler(-90, 0, 0));
                 }
             }
         }

@@ -58,7 +58,7 @@ public class LevelManager : MonoBehaviour
     public void LeafUpdate(int leaf)
     {
         leafCount += leaf;
-        UiManager.instance.LeafUpdate((float)leafCount / (float)TotalTarget);
+        UiManager.instance.LeafUpdate((float)leafCount / TotalTarget);
     }
 
     public void CrocodileAttack(Vector3 pos)

@@ -42,9 +42,9 @@ public class TileManager : MonoBehaviour {
     {
         GameObject go;
         if (prefabIndex == -1)
-            go = Instantiate(tilePrefabs[RandomPrefabIndex()]) as GameObject;
+            go = Instantiate(tilePrefabs[RandomPrefabIndex()]);
         else
-            go = Instantiate(tilePrefabs[prefabIndex]) as GameObject;
+            go = Instantiate(tilePrefabs[prefabIndex]);
 
 		go.transform.SetParent(transform);
         go.transform.position = Vector3.forward * spawnZ;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-// One test a job of the game, played as a player would.
+// What a player does in the game, played as a player would.
 public class GameTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules the jobs rest on: scores, unlocking, level layouts and the revive timer.
+// The rules the game rests on: scores, unlocking, level layouts and the revive timer.
 public class RuleTests
 {
     [Fact]
